@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// データクラスの基底
+/// </summary>
+public class DataClassBase : ScriptableObject {
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+/// <summary>
+/// ポーズメニュー
+/// </summary>
+public class PauseMenu : MonoBehaviour {
+
+	public void Open() {
+		gameObject.SetActive( true );
+	}
+
+	public void Close() {
+		gameObject.SetActive( false );
+	}
+}
