@@ -100,7 +100,7 @@ public static class Host
 			if (mesh != null) {
 				what.Append(" colour " + mesh.mesh.colors[0]);
 			}
-			if (what.Length > 0) {
+			if (what.Length > 0 || name != null) {
 				Console.WriteLine(Path(go.transform) + " " + go.transform.position + what);
 			}
 		}

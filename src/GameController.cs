@@ -479,7 +479,7 @@ public class GameController : GameControllerBase {
 			ret = ret2;
 		}
 
-		if (ret < 0f) {
+		if (ret <= 0f) {
 			ret = 0f;
 		}
 		return ret;
