@@ -46,19 +46,35 @@ public class GameControllerBase : MonoBehaviour {
 		bool result = App.UI.Result.gameObject.activeSelf;
 		switch( service ) {
 			case "Twitter":
-				if( result ) OnRequestCreateResultTwitterMessage(); else OnRequestCreateTwitterMessage();
+				if( result ) {
+					OnRequestCreateResultTwitterMessage();
+				} else {
+					OnRequestCreateTwitterMessage();
+				}
 				Application.OpenURL( "https://twitter.com/intent/tweet?text=" + Uri.EscapeDataString( m_TwitterMessage ) );
 				break;
 			case "LINE":
-				if( result ) OnRequestCreateResultLineMessage(); else OnRequestCreateLineMessage();
+				if( result ) {
+					OnRequestCreateResultLineMessage();
+				} else {
+					OnRequestCreateLineMessage();
+				}
 				Application.OpenURL( "http://line.me/R/msg/text/?" + Uri.EscapeDataString( m_LineMessage ) );
 				break;
 			case "GooglePlus":
-				if( result ) OnRequestCreateResultGooglePlusMessage(); else OnRequestCreateGooglePlusMessage();
+				if( result ) {
+					OnRequestCreateResultGooglePlusMessage();
+				} else {
+					OnRequestCreateGooglePlusMessage();
+				}
 				Application.OpenURL( "https://plus.google.com/share?text=" + Uri.EscapeDataString( m_GooglePlusMessage ) );
 				break;
 			case "Facebook":
-				if( result ) OnRequestCreateResultFacebookInfo(); else OnRequestCreateFacebookInfo();
+				if( result ) {
+					OnRequestCreateResultFacebookInfo();
+				} else {
+					OnRequestCreateFacebookInfo();
+				}
 				Facebook.Post();
 				break;
 		}
