@@ -77,10 +77,8 @@ public static class GameScene
 		game.m_SchoolObj = Anim(Obj("SchoolObj", panel3D, 0, 1000, 5000), "SchoolAnim");
 		game.m_Effect01 = Sprite("Effect01", null, 0, 0);
 		game.m_EffectSpark06 = Sprite("EffectSpark06", null, 0, 0);
-		game.m_EffectFlare10 = Sprite("EffectFlare10", null, 0, 0);
-		foreach (GameObject effect in new[] { game.m_Effect01, game.m_EffectSpark06, game.m_EffectFlare10 }) {
-			Engine.Prefab(effect);
-		}
+		Engine.Prefab(game.m_Effect01);
+		Engine.Prefab(game.m_EffectSpark06);
 
 		// The speed-up banner and the character's message.
 		game.SpeedUpObj = Obj("SpeedUpObj", panel2D, 0, 500);
@@ -88,7 +86,6 @@ public static class GameScene
 		game.SpeedTex = Sprite("SpeedTex", banner, 0, 0);
 		game.ShidouTex = Sprite("ShidouTex", banner, 0, 0);
 		game.SpeedUpBg = Sprite("SpeedUpBg", banner, 0, 0);
-		game.MoreTex = Sprite("MoreTex", banner, 0, 40);
 		game.CharaTex = Anim(Sprite("CharaTex", banner, 165, 0), "CharaIn");
 		GameObject messageBg = Anim(Sprite("MessageBg", banner, 0, -60), "MessageBgAnim");
 		CharaAnim charaAnim = game.CharaTex.AddComponent<CharaAnim>();
