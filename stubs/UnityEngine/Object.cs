@@ -34,14 +34,10 @@ namespace UnityEngine
 
 		public static void Destroy(Object obj)
 		{
-			if (obj is GameObject go) {
-				go.transform.parent = null;
-				Engine.Remove(go);
-				go.destroyed = true;
-			} else if (obj is Component c) {
-				c.gameObject.components.Remove(c);
-				c.destroyed = true;
-			}
+			GameObject go = (GameObject)obj;
+			go.transform.parent = null;
+			Engine.Remove(go);
+			go.destroyed = true;
 		}
 	}
 
