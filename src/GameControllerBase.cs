@@ -46,37 +46,30 @@ public class GameControllerBase : MonoBehaviour {
 		bool result = App.UI.Result.gameObject.activeSelf;
 		switch( service ) {
 			case "Twitter":
-				if( result ) {
-					OnRequestCreateResultTwitterMessage();
-				} else {
-					OnRequestCreateTwitterMessage();
-				}
+				CreateMessage( result, OnRequestCreateResultTwitterMessage, OnRequestCreateTwitterMessage );
 				Application.OpenURL( "https://twitter.com/intent/tweet?text=" + Uri.EscapeDataString( m_TwitterMessage ) );
 				break;
 			case "LINE":
-				if( result ) {
-					OnRequestCreateResultLineMessage();
-				} else {
-					OnRequestCreateLineMessage();
-				}
+				CreateMessage( result, OnRequestCreateResultLineMessage, OnRequestCreateLineMessage );
 				Application.OpenURL( "http://line.me/R/msg/text/?" + Uri.EscapeDataString( m_LineMessage ) );
 				break;
 			case "GooglePlus":
-				if( result ) {
-					OnRequestCreateResultGooglePlusMessage();
-				} else {
-					OnRequestCreateGooglePlusMessage();
-				}
+				CreateMessage( result, OnRequestCreateResultGooglePlusMessage, OnRequestCreateGooglePlusMessage );
 				Application.OpenURL( "https://plus.google.com/share?text=" + Uri.EscapeDataString( m_GooglePlusMessage ) );
 				break;
 			case "Facebook":
-				if( result ) {
-					OnRequestCreateResultFacebookInfo();
-				} else {
-					OnRequestCreateFacebookInfo();
-				}
+				CreateMessage( result, OnRequestCreateResultFacebookInfo, OnRequestCreateFacebookInfo );
 				Facebook.Post();
 				break;
+		}
+	}
+
+	// リザルト画面ならリザルト用、それ以外はタイトル用のメッセージを作る
+	private void CreateMessage( bool result, Action resultHook, Action titleHook ) {
+		if( result ) {
+			resultHook();
+		} else {
+			titleHook();
 		}
 	}
 

@@ -12,7 +12,6 @@ public class UIManager : MonoBehaviour {
 	public UIResultClear Result;
 	public PauseMenu PauseMenu;
 
-	private SystemLanguage m_Language;
 	private string[] m_GameMessage;
 	private string[] m_CommonMessage;
 
@@ -64,9 +63,7 @@ public class UIManager : MonoBehaviour {
 
 	// 言語ごとのファイルを1行1メッセージ(enumの順)で読む。\n は改行
 	private string[] Messages( string file, ref string[] cache ) {
-		if( cache == null || m_Language != Property.language ) {
-			m_Language = Property.language;
-			m_GameMessage = m_CommonMessage = null;
+		if( cache == null ) {
 			TextAsset text = Resources.Load<TextAsset>( "Message/" + Property.language + "/" + file );
 			cache = text.text.Replace( "\r", "" ).Split( '\n' );
 			for( int i = 0; i < cache.Length; i++ ) {
