@@ -139,9 +139,7 @@ public class CharacterManager : MonoBehaviour {
 		//被らないようにする(重複すれば何でもいい)
 		if(answerTemp == Last_AnswerNum || answerTemp == Last_MistakeNum
 		    || answerTemp == Last_OtherNum){
-			// The loop only avoids the last answer and mistake models. A model index equal only to
-			// Last_OtherNum is kept as it is.
-			while(answerTemp == Last_AnswerNum || answerTemp == Last_MistakeNum)
+			while(answerTemp == Last_AnswerNum || answerTemp == Last_MistakeNum || answerTemp == Last_OtherNum)
 			{
 				answerTemp = Random.Range(0,ModelList.Length);
 			}
@@ -149,8 +147,9 @@ public class CharacterManager : MonoBehaviour {
 
 		int MistakeTemp = Random.Range(0,ModelList.Length);
 		if(MistakeTemp == answerTemp || MistakeTemp == Last_AnswerNum || MistakeTemp == Last_MistakeNum
-		    || answerTemp == Last_OtherNum){
-			while(MistakeTemp == answerTemp || MistakeTemp == Last_AnswerNum || MistakeTemp == Last_MistakeNum)
+		    || MistakeTemp == Last_OtherNum){
+			while(MistakeTemp == answerTemp || MistakeTemp == Last_AnswerNum || MistakeTemp == Last_MistakeNum
+			      || MistakeTemp == Last_OtherNum)
 			{
 				MistakeTemp = Random.Range(0,ModelList.Length);
 			}
@@ -227,7 +226,7 @@ public class CharacterManager : MonoBehaviour {
 		//被らないようにする(重複すれば何でもいい)
 		if(answerTemp == Last_AnswerNum || answerTemp == Last_MistakeNum
 		   || answerTemp == Last_OtherNum){
-			while(answerTemp == Last_AnswerNum || answerTemp == Last_MistakeNum)
+			while(answerTemp == Last_AnswerNum || answerTemp == Last_MistakeNum || answerTemp == Last_OtherNum)
 			{
 				answerTemp = Random.Range(0,ModelList.Length);
 			}
@@ -307,7 +306,7 @@ public class CharacterManager : MonoBehaviour {
 		//被らないようにする(重複すれば何でもいい)
 		if(answerTemp == Last_AnswerNum || answerTemp == Last_MistakeNum
 		   || answerTemp == Last_OtherNum){
-			while(answerTemp == Last_AnswerNum || answerTemp == Last_MistakeNum)
+			while(answerTemp == Last_AnswerNum || answerTemp == Last_MistakeNum || answerTemp == Last_OtherNum)
 			{
 				answerTemp = Random.Range(0,ModelList.Length);
 			}
@@ -330,6 +329,9 @@ public class CharacterManager : MonoBehaviour {
 				OtherTemp = Random.Range(0,ModelList.Length);
 			}
 		}
+		Last_AnswerNum = answerTemp;
+		Last_MistakeNum = MistakeTemp;
+		Last_OtherNum = OtherTemp;
 
 		//前回の追従用に前回のオブジェクトを持たせておく
 		if (aModelObject != null && bModelObject != null && cModelObject != null) {

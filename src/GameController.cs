@@ -169,6 +169,7 @@ public class GameController : GameControllerBase {
 	
 	// リトライ開始時に呼ばれる
 	protected override void OnRequestRetryFadeStart() {
+		StopCoroutine("TimeCounter");
 		App.Sound.StopBGM( "", 1.0f, SoundManager.SOUND_KIND.BGM_00 );
 		StartCount.sInstance.CountReSet();
 		GameFinishSet();
@@ -178,6 +179,7 @@ public class GameController : GameControllerBase {
 	
 	// タイトルへ戻るフェード開始時に呼ばれる
 	protected override void OnRequestTitleFadeStart() {
+		StopCoroutine("TimeCounter");
 		GameFinishSet();
 		StartCount.sInstance.CountReSet();
 		Time.timeScale = 1f;
@@ -534,16 +536,15 @@ public class GameController : GameControllerBase {
 	public void GameSuccess(){
 		SuccessCount++;
 		ComboCount++;
-		// The combo bonus takes priority: on a tenth straight hit the speed tier check is skipped,
-		// so SuccessCount 10, 20, 30 and 40 only change speed when ComboCount is not 10 at the
-		// same moment.
+		// A tenth straight hit gives the time bonus and still takes its speed step.
 		if(ComboCount == 10){
 			// Subtracting 5 from elapsed time adds five seconds to the remaining time, and elapsed
 			// time can go negative.
 			Elapsed_time = Elapsed_time - 5;
 			TimePluse(ChoiceNum);
 			ComboCount = 0;
-		} else if(SuccessCount == 5){
+		}
+		if(SuccessCount == 5){
 			CharacterManager.sInstance.CharacterSpeed = 1;
 			SpeedUpFlag = true;
 		} else if(SuccessCount == 10){

@@ -20,8 +20,8 @@ public static class Property
 
 
 	// API
-	public static string	DEVELOPMENT_API_URL				= "http://stg.api.example/";
-	public static string	PRODUCTION_API_URL				= "http://api.example/";
+	public static string	DEVELOPMENT_API_URL				= "https://stg.api.example/";
+	public static string	PRODUCTION_API_URL				= "https://api.example/";
 
 	/// <summary>
 	/// セーブ用バージョン

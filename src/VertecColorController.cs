@@ -23,7 +23,7 @@ public class VertecColorController : MonoBehaviour
     void Update()
     {
         // 頂点色指定
-        this.m_Mesh.colors = Enumerable.Repeat(m_Color, this.m_Mesh.colors.Length).ToArray();
+        this.m_Mesh.colors = Enumerable.Repeat(m_Color, this.m_Mesh.vertexCount).ToArray();
     }
 
     public Color VertexColor { get { return this.m_Color; } }

@@ -109,6 +109,19 @@ public class JobTests : Scene
 		Assert.All(first.Where(m => m != answer), m => Assert.True(m.GoFlag));
 		Assert.Empty(Models(m => m.RunFlag).Intersect(first));
 		Assert.Equal(3, Models(m => m.RunFlag).Length);
+
+		// Whatever pattern follows which, none of the three coming is one of the three leaving.
+		foreach (PatternParamList.InnerClass row in Chara.PatternParamList.Param) {
+			row.Pattern_A_Probability = row.Pattern_B_Probability = 1;
+			row.Pattern_C_Probability = 2;
+		}
+		ModelManager[] leaving = Models(m => m.RunFlag);
+		for (int i = 0; i < 30; i++) {
+			TapRight();
+			ModelManager[] coming = Models(m => m.RunFlag);
+			Assert.Empty(coming.Intersect(leaving));
+			leaving = coming;
+		}
 	}
 
 	[Fact]
@@ -336,7 +349,10 @@ public class JobTests : Scene
 		Host.Frames(501 / Engine.FrameRate);
 		Near(new Vector3(-1, 1, -1), path.transform.position);
 
-		Assert.Contains("colour RGBA(1.000, 1.000, 1.000, 1.000)", Run("add Quad MeshFilter", "add Quad VertecColorController", "wait 0.1", "show Quad"));
+		Run("add Quad MeshFilter");
+		// A mesh imported without vertex colours.
+		GameObject.Find("Quad").GetComponent<MeshFilter>().mesh.colors = new Color[0];
+		Assert.Contains("colour RGBA(1.000, 1.000, 1.000, 1.000)", Run("add Quad VertecColorController", "wait 0.1", "show Quad"));
 		Assert.All(GameObject.Find("Quad").GetComponent<MeshFilter>().mesh.colors, c => Assert.Equal(Color.white, c));
 
 		Run("add Gone NcDontActive");
@@ -357,7 +373,7 @@ public class JobTests : Scene
 	public void ReleaseSettingsAreInForce()
 	{
 		Assert.Equal("9999_", Property.SaveVersion());
-		Assert.Equal("http://api.example/", Property.ApiUrl);
+		Assert.Equal("https://api.example/", Property.ApiUrl);
 		CustomSaveData.Save();
 		Assert.True(PlayerPrefs.HasKey("9999_SaveField"));
 	}

@@ -20,12 +20,12 @@ public class RuleTests : Scene
 		TapRight(4);
 		WaitChoices();
 		int before = int.Parse(Text("TimeLabel"));
-		// The tenth in a row gives five seconds and takes the place of the step to 1.25.
+		// The tenth in a row gives five seconds and the step to 1.25.
 		TapRight();
 		Run("wait 0.2");
 		Assert.InRange(int.Parse(Text("TimeLabel")), before + 45, before + 50);
 		Assert.Equal("TimePulass", GameObject.Find("TimePluseObj").animation.playing);
-		Assert.Equal(1f, Chara.CharacterSpeed);
+		Assert.Equal(1.25f, Chara.CharacterSpeed);
 		Assert.False(Shown("SpeedTex"));
 		TapRight(5);
 		Assert.Equal(1.5f, Chara.CharacterSpeed);

@@ -119,6 +119,8 @@ namespace UnityEngine
 	{
 		private Color[] m_Colors = new Color[4];
 
+		public int vertexCount { get { return 4; } }
+
 		public Color[] colors {
 			get { return (Color[])m_Colors.Clone(); }
 			set { m_Colors = (Color[])value.Clone(); }
