@@ -202,13 +202,13 @@ public class GameController : GameControllerBase {
 	}
 	
 	// ランキングに送るデータ
-	protected override int OnRequestEncordRankingSendData() {
+	protected override int OnRequestEncodeRankingSendData() {
 		return CustomSaveData.save_field.highScore;
 	}
 	
 	// ランキングから受け取ったデータ
-	// 引数はOnRequestEncordRankingSendDataと同じものが戻る
-	protected override string OnRequestDecordRankingRecieveData(int data) {
+	// 引数はOnRequestEncodeRankingSendDataと同じものが戻る
+	protected override string OnRequestDecodeRankingReceiveData(int data) {
 		return data + "";
 	}
 	

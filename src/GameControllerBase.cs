@@ -77,8 +77,8 @@ public class GameControllerBase : MonoBehaviour {
 	public void Ranking( string name ) {
 		OnRequestCreateMyHighScore();
 		List<RankingData> rows = new List<RankingData>();
-		foreach( KeyValuePair<string, int> row in RankingServer.Send( Property.ApiUrl, name, OnRequestEncordRankingSendData() ) ) {
-			rows.Add( new RankingData { rank = rows.Count + 1, name = row.Key, score = OnRequestDecordRankingRecieveData( row.Value ) } );
+		foreach( KeyValuePair<string, int> row in RankingServer.Send( Property.ApiUrl, name, OnRequestEncodeRankingSendData() ) ) {
+			rows.Add( new RankingData { rank = rows.Count + 1, name = row.Key, score = OnRequestDecodeRankingReceiveData( row.Value ) } );
 		}
 		App.UI.ShowRanking( rows, RankingHighScore );
 	}
@@ -120,8 +120,8 @@ public class GameControllerBase : MonoBehaviour {
 	protected virtual void OnRequestTitleFadeStart() { }
 	protected virtual void OnCompleteTitleFadeOut() { }
 	protected virtual void OnRequestClosePauseMenu() { }
-	protected virtual int OnRequestEncordRankingSendData() { return 0; }
-	protected virtual string OnRequestDecordRankingRecieveData( int data ) { return data + ""; }
+	protected virtual int OnRequestEncodeRankingSendData() { return 0; }
+	protected virtual string OnRequestDecodeRankingReceiveData( int data ) { return data + ""; }
 	protected virtual void OnRequestCreateTwitterMessage() { }
 	protected virtual void OnRequestCreateResultTwitterMessage() { }
 	protected virtual void OnRequestCreateLineMessage() { }
