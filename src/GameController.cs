@@ -125,7 +125,7 @@ public class GameController : GameControllerBase {
 			CheckTouch();
 		}
 		if( TouchFlag && Input.GetKeyUp( KeyCode.Escape ) ) {
-			PoseOn();
+			PauseOn();
 		}
 	}
 
@@ -187,7 +187,7 @@ public class GameController : GameControllerBase {
 	
 	// ポーズメニュー項目の決定時に呼ばれる
 	protected override void OnRequestClosePauseMenu() {
-		PoseOff();
+		PauseOff();
 	}
 	
 	// タイトルへ戻るフェードアウト時に呼ばれる
@@ -418,15 +418,15 @@ public class GameController : GameControllerBase {
 		GameResult_Obj = App.UI.CreateResult( GetScore().ToString(), GetTitle(), hs );
 	}
 
-	private void PoseOn() {
+	private void PauseOn() {
 		TouchFlag = false;
 		m_PoseFlag = true;
-		// timeScale 0 stops WaitForSeconds-based coroutines until PoseOff sets it back to 1.
+		// timeScale 0 stops WaitForSeconds-based coroutines until PauseOff sets it back to 1.
 		Time.timeScale = 0;
 		App.UI.PauseMenu.Open();
 	}
 
-	private void PoseOff() {
+	private void PauseOff() {
 		TouchFlag = true;
 		Time.timeScale = 1;
 		m_PoseFlag = false;
@@ -522,7 +522,7 @@ public class GameController : GameControllerBase {
 			Transform objHit = hit.collider.gameObject.transform;
 			if( objHit != null ){
 				if( objHit.name == "PoseButton" ) {
-					PoseOn();
+					PauseOn();
 				}
 			}
 		}
