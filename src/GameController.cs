@@ -68,7 +68,7 @@ public class GameController : GameControllerBase {
 	public Camera m_3DCamera;
 
 	private int m_SumPoint;
-	private bool m_InstantiatFlag;
+	private bool m_InstantiateFlag;
 	private bool m_MissFlag;
 	private bool m_CharaAnimFlag;
 
@@ -113,7 +113,7 @@ public class GameController : GameControllerBase {
 		
 		m_2DUIPanel.SetActive(false);
 		m_3DUIPanel.SetActive(false);
-		m_InstantiatFlag = true;
+		m_InstantiateFlag = true;
 
 		// Facebookの登録URLを設定
 		Facebook.LinkName = App.UI.GetGameMessage( Message.Game_msg.GAME_TITLE );
@@ -131,9 +131,9 @@ public class GameController : GameControllerBase {
 
 	protected override void OnCompleteGameStartFadeOut() {
 		SetGameStart();
-		if( m_InstantiatFlag ){
+		if( m_InstantiateFlag ){
 			CharacterManager.sInstance.CharacterCreateStart();
-			m_InstantiatFlag = false;
+			m_InstantiateFlag = false;
 		}
 	}
 	
@@ -511,10 +511,10 @@ public class GameController : GameControllerBase {
 				if(ChoiceNum == CharacterManager.sInstance.JustAnswerNum){
 					ColliderOff();
 					GameSuccess();
-					CreatEffect(ChoiceNum);
+					CreateEffect(ChoiceNum);
 				} else {
 					ColliderOff();
-					CreatEffect(ChoiceNum);
+					CreateEffect(ChoiceNum);
 					StartCoroutine("GameMiss");
 				}
 			}
@@ -541,7 +541,7 @@ public class GameController : GameControllerBase {
 			// Subtracting 5 from elapsed time adds five seconds to the remaining time, and elapsed
 			// time can go negative.
 			Elapsed_time = Elapsed_time - 5;
-			TimePluse(ChoiceNum);
+			TimePlus(ChoiceNum);
 			ComboCount = 0;
 		}
 		if(SuccessCount == 5){
@@ -628,7 +628,7 @@ public class GameController : GameControllerBase {
 		}
 	}
 
-	public void CreatEffect(int aColliderNum){
+	public void CreateEffect(int aColliderNum){
 		GameObject Obj;
 		Obj = Instantiate(m_Effect01) as GameObject;
 		Obj.transform.parent = ChoiceColliderList[aColliderNum].transform;
@@ -707,7 +707,7 @@ public class GameController : GameControllerBase {
 		m_3DUIPanel.transform.localPosition = m_3DUIPanelDefo;
 	}
 
-	public void TimePluse( int Choice ) {
+	public void TimePlus( int Choice ) {
 		m_TimePluseObj.SetActive(true);
 		m_TimePluseObj.animation.Play("TimePulass");
 	}

@@ -304,7 +304,7 @@ public class JobTests : Scene
 		Run("send MessageBg AnimFinish");
 		Assert.False(Shown("MessageBg") || Shown("CharaTex") || Shown("GuideMessage"));
 
-		Game.TimePluse(0);
+		Game.TimePlus(0);
 		Run("send TimePluseObj ObjOff");
 		Assert.False(Shown("TimePluseObj"));
 
