@@ -452,7 +452,7 @@ public class GameController : GameControllerBase {
 	private void SetElapsedTime( float aTime) {
 		// The label shows the remaining time before aTime is stored, so it always lags one tick
 		// behind Elapsed_time; TimeOverCheck also runs on the old value.
-		string tmp = string.Format("{0,0:0.0}",GetLeastTime());
+		string tmp = string.Format("{0,0:0.0}",GetRemainingTime());
 		TimeLabel.text = tmp.Replace(".","");
 
 		TimeOverCheck();
@@ -465,20 +465,17 @@ public class GameController : GameControllerBase {
 	}
 	
 	// ゲームの残り時間を返す
-	private float GetLeastTime() {
+	private float GetRemainingTime() {
 		// Below ten seconds the value is rounded to hundredths, otherwise to tenths, e.g. 12.34
 		// becomes 12.3 and 4.567 becomes 4.57. Negatives are clamped to 0 so TimeOverCheck's exact
 		// compare with 0 can match.
 		float ret = 0f;
 		float tmp = GetLimitTime() - GetElapsedTime ();
 
-		float ret2 = 0f;
 		if( tmp < 10f ) {
-			ret2 = Mathf.Round( tmp * 100)* 0.01f;;
-			ret = ret2;
+			ret = Mathf.Round( tmp * 100)* 0.01f;
 		} else {
-			ret2 = Mathf.Round( tmp * 10)* 0.1f;
-			ret = ret2;
+			ret = Mathf.Round( tmp * 10)* 0.1f;
 		}
 
 		if (ret <= 0f) {
@@ -490,7 +487,7 @@ public class GameController : GameControllerBase {
 	// ゲームオーバーのチェック
 	private void TimeOverCheck() {
 		// 経過時間が30秒以上ならゲームオーバー
-		if( GetLeastTime () == 0f ) {
+		if( GetRemainingTime () == 0f ) {
 			FinishFlag = true;
 			IsTimeCountStop = true;
 			StartCoroutine( "GameFinish" );
@@ -678,8 +675,7 @@ public class GameController : GameControllerBase {
 		string enumkey = "TITLE_" + number.ToString("00");
 		// Enum.Parse throws if Message.Game_msg has no TITLE_NN member for the index.
 		Message.Game_msg enumdata = (Message.Game_msg)System.Enum.Parse(typeof(Message.Game_msg), enumkey);
-		string getTitle = App.UI.GetGameMessage( enumdata ).ToString();
-		return getTitle;
+		return App.UI.GetGameMessage( enumdata );
 	}
 	
 	// リザルトに表示するハイスコア
