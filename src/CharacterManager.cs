@@ -32,9 +32,9 @@ public class CharacterManager : MonoBehaviour {
 	private GameObject bModelObject;	//今回のポイント
 	private GameObject cModelObject;
 
-	private GameObject a_AfterModelObject;
-	private GameObject b_AfterModelObject;	//前回のポイント
-	private GameObject c_AfterModelObject;
+	private GameObject a_LastModelObject;
+	private GameObject b_LastModelObject;	//前回のポイント
+	private GameObject c_LastModelObject;
 
 	public GameObject[] ModelList; //間違えの方
 
@@ -162,9 +162,9 @@ public class CharacterManager : MonoBehaviour {
 
 		//前回の追従用に前回のオブジェクトを持たせておく
 		if (aModelObject != null && bModelObject != null && cModelObject != null) {
-			a_AfterModelObject = aModelObject;
-			b_AfterModelObject = bModelObject;
-			c_AfterModelObject = cModelObject;
+			a_LastModelObject = aModelObject;
+			b_LastModelObject = bModelObject;
+			c_LastModelObject = cModelObject;
 		}
 		
 			// Each model has three instances at index*3, index*3+1 and index*3+2, filled by
@@ -210,11 +210,11 @@ public class CharacterManager : MonoBehaviour {
 	public void PatternA_2(){
 		// Formats the pose number as two digits, so 3 becomes "03" and the clip name is "pose03".
 		// Numbers run 0-11 because the upper bound is excluded.
-		string DistortedStringMotionNo = string.Format("{0:D2}", Random.Range(m_AnimMinNum,m_AnimMaxNum));
+		string MotionNo = string.Format("{0:D2}", Random.Range(m_AnimMinNum,m_AnimMaxNum));
 
-		aModelObject.GetComponent<ModelManager>().m_LegacyAnimation.Play ("pose" + DistortedStringMotionNo);
-		bModelObject.GetComponent<ModelManager>().m_LegacyAnimation.Play ("pose" + DistortedStringMotionNo);
-		cModelObject.GetComponent<ModelManager>().m_LegacyAnimation.Play ("pose" + DistortedStringMotionNo);
+		aModelObject.GetComponent<ModelManager>().m_LegacyAnimation.Play ("pose" + MotionNo);
+		bModelObject.GetComponent<ModelManager>().m_LegacyAnimation.Play ("pose" + MotionNo);
+		cModelObject.GetComponent<ModelManager>().m_LegacyAnimation.Play ("pose" + MotionNo);
 	}
 
 	//３人同じだがアニメがそれぞれ違う
@@ -237,9 +237,9 @@ public class CharacterManager : MonoBehaviour {
 
 		//前回の追従用に前回のオブジェクトを持たせておく
 		if (aModelObject != null && bModelObject != null && cModelObject != null) {
-			a_AfterModelObject = aModelObject;
-			b_AfterModelObject = bModelObject;
-			c_AfterModelObject = cModelObject;
+			a_LastModelObject = aModelObject;
+			b_LastModelObject = bModelObject;
+			c_LastModelObject = cModelObject;
 		}
 
 		aModelObject = m_ModelInstance [answerTemp * 3];	//配列で取得＝0
@@ -280,21 +280,21 @@ public class CharacterManager : MonoBehaviour {
 	}
 
 	public void PatternB_2(){
-		string DistortedStringMotionNo = string.Format("{0:D2}", Random.Range(m_AnimMinNum,m_AnimMaxNum));
-		string DistortedStringMotionNo2 = string.Format("{0:D2}", Random.Range(m_AnimMinNum,m_AnimMaxNum));
+		string MotionNo = string.Format("{0:D2}", Random.Range(m_AnimMinNum,m_AnimMaxNum));
+		string MotionNo2 = string.Format("{0:D2}", Random.Range(m_AnimMinNum,m_AnimMaxNum));
 
 		// Redraws until the two poses differ. With twelve poses the loop ends quickly.
-		if(DistortedStringMotionNo == DistortedStringMotionNo2){
-			while(DistortedStringMotionNo == DistortedStringMotionNo2)
+		if(MotionNo == MotionNo2){
+			while(MotionNo == MotionNo2)
 			{
-				DistortedStringMotionNo2 = string.Format("{0:D2}", Random.Range(m_AnimMinNum,m_AnimMaxNum));
+				MotionNo2 = string.Format("{0:D2}", Random.Range(m_AnimMinNum,m_AnimMaxNum));
 			}
 		}
 
 		// Only the answer slot gets the first pose; the other two share the second.
-		aModelObject.GetComponent<ModelManager>().m_LegacyAnimation.Play ("pose" + DistortedStringMotionNo);
-		bModelObject.GetComponent<ModelManager>().m_LegacyAnimation.Play ("pose" + DistortedStringMotionNo2);
-		cModelObject.GetComponent<ModelManager>().m_LegacyAnimation.Play ("pose" + DistortedStringMotionNo2);
+		aModelObject.GetComponent<ModelManager>().m_LegacyAnimation.Play ("pose" + MotionNo);
+		bModelObject.GetComponent<ModelManager>().m_LegacyAnimation.Play ("pose" + MotionNo2);
+		cModelObject.GetComponent<ModelManager>().m_LegacyAnimation.Play ("pose" + MotionNo2);
 	}
 
 	//全員違うキャラ・違うアニメ＝ポイント
@@ -335,9 +335,9 @@ public class CharacterManager : MonoBehaviour {
 
 		//前回の追従用に前回のオブジェクトを持たせておく
 		if (aModelObject != null && bModelObject != null && cModelObject != null) {
-			a_AfterModelObject = aModelObject;
-			b_AfterModelObject = bModelObject;
-			c_AfterModelObject = cModelObject;
+			a_LastModelObject = aModelObject;
+			b_LastModelObject = bModelObject;
+			c_LastModelObject = cModelObject;
 		}
 
 		// Uses only the first instance of each model, because the three models are all different.
@@ -378,19 +378,19 @@ public class CharacterManager : MonoBehaviour {
 	}
 
 	public void PatternC_2(){
-		string DistortedStringMotionNo = string.Format("{0:D2}", Random.Range(m_AnimMinNum,m_AnimMaxNum));
-		string DistortedStringMotionNo2 = string.Format("{0:D2}", Random.Range(m_AnimMinNum,m_AnimMaxNum));
+		string MotionNo = string.Format("{0:D2}", Random.Range(m_AnimMinNum,m_AnimMaxNum));
+		string MotionNo2 = string.Format("{0:D2}", Random.Range(m_AnimMinNum,m_AnimMaxNum));
 		
-		if(DistortedStringMotionNo == DistortedStringMotionNo2){
-			while(DistortedStringMotionNo == DistortedStringMotionNo2)
+		if(MotionNo == MotionNo2){
+			while(MotionNo == MotionNo2)
 			{
-				DistortedStringMotionNo2 = string.Format("{0:D2}", Random.Range(m_AnimMinNum,m_AnimMaxNum));
+				MotionNo2 = string.Format("{0:D2}", Random.Range(m_AnimMinNum,m_AnimMaxNum));
 			}
 		}
 		
-		aModelObject.GetComponent<ModelManager>().m_LegacyAnimation.Play ("pose" + DistortedStringMotionNo);
-		bModelObject.GetComponent<ModelManager>().m_LegacyAnimation.Play ("pose" + DistortedStringMotionNo2);
-		cModelObject.GetComponent<ModelManager>().m_LegacyAnimation.Play ("pose" + DistortedStringMotionNo2);
+		aModelObject.GetComponent<ModelManager>().m_LegacyAnimation.Play ("pose" + MotionNo);
+		bModelObject.GetComponent<ModelManager>().m_LegacyAnimation.Play ("pose" + MotionNo2);
+		cModelObject.GetComponent<ModelManager>().m_LegacyAnimation.Play ("pose" + MotionNo2);
 	}
 
 
@@ -416,14 +416,14 @@ public void MotionLaugh(){
 
 		// On the first rounds the outgoing trio can be partly null. The second branch still
 		// finishes b and c when only a is missing.
-		if (a_AfterModelObject != null && b_AfterModelObject != null && c_AfterModelObject != null) {
-			a_AfterModelObject.GetComponent<ModelManager> ().m_LegacyAnimation.Play ("finish");
-			b_AfterModelObject.GetComponent<ModelManager> ().m_LegacyAnimation.Play ("finish");
-			c_AfterModelObject.GetComponent<ModelManager> ().m_LegacyAnimation.Play ("finish");
-		} else if(b_AfterModelObject != null && c_AfterModelObject != null) {
+		if (a_LastModelObject != null && b_LastModelObject != null && c_LastModelObject != null) {
+			a_LastModelObject.GetComponent<ModelManager> ().m_LegacyAnimation.Play ("finish");
+			b_LastModelObject.GetComponent<ModelManager> ().m_LegacyAnimation.Play ("finish");
+			c_LastModelObject.GetComponent<ModelManager> ().m_LegacyAnimation.Play ("finish");
+		} else if(b_LastModelObject != null && c_LastModelObject != null) {
 			//初回のみフリーズするので暫定処置
-			b_AfterModelObject.GetComponent<ModelManager> ().m_LegacyAnimation.Play ("finish");
-			c_AfterModelObject.GetComponent<ModelManager> ().m_LegacyAnimation.Play ("finish");
+			b_LastModelObject.GetComponent<ModelManager> ().m_LegacyAnimation.Play ("finish");
+			c_LastModelObject.GetComponent<ModelManager> ().m_LegacyAnimation.Play ("finish");
 		}
 	}
 
@@ -469,27 +469,27 @@ public void MotionLaugh(){
 			cModelObject.GetComponent<ModelManager> ().ModelReset ();
 		}
 
-		if (a_AfterModelObject != null && b_AfterModelObject != null && c_AfterModelObject != null) {
-			a_AfterModelObject.GetComponent<ModelManager> ().ModelReset ();
-			b_AfterModelObject.GetComponent<ModelManager> ().ModelReset ();
-			c_AfterModelObject.GetComponent<ModelManager> ().ModelReset ();
-		}else if(b_AfterModelObject != null && c_AfterModelObject != null) {
+		if (a_LastModelObject != null && b_LastModelObject != null && c_LastModelObject != null) {
+			a_LastModelObject.GetComponent<ModelManager> ().ModelReset ();
+			b_LastModelObject.GetComponent<ModelManager> ().ModelReset ();
+			c_LastModelObject.GetComponent<ModelManager> ().ModelReset ();
+		}else if(b_LastModelObject != null && c_LastModelObject != null) {
 			//初回のみフリーズするので暫定処置
-			b_AfterModelObject.GetComponent<ModelManager> ().ModelReset ();
-			c_AfterModelObject.GetComponent<ModelManager> ().ModelReset ();
+			b_LastModelObject.GetComponent<ModelManager> ().ModelReset ();
+			c_LastModelObject.GetComponent<ModelManager> ().ModelReset ();
 		}
 	}
 
 	public void BackModelDestroy(){
 		
-		if (a_AfterModelObject != null && b_AfterModelObject != null && c_AfterModelObject != null) {
-			a_AfterModelObject.GetComponent<ModelManager> ().ModelReset ();
-			b_AfterModelObject.GetComponent<ModelManager> ().ModelReset ();
-			c_AfterModelObject.GetComponent<ModelManager> ().ModelReset ();
-		}else if(b_AfterModelObject != null && c_AfterModelObject != null) {
+		if (a_LastModelObject != null && b_LastModelObject != null && c_LastModelObject != null) {
+			a_LastModelObject.GetComponent<ModelManager> ().ModelReset ();
+			b_LastModelObject.GetComponent<ModelManager> ().ModelReset ();
+			c_LastModelObject.GetComponent<ModelManager> ().ModelReset ();
+		}else if(b_LastModelObject != null && c_LastModelObject != null) {
 			//初回のみフリーズするので暫定処置
-			b_AfterModelObject.GetComponent<ModelManager> ().ModelReset ();
-			c_AfterModelObject.GetComponent<ModelManager> ().ModelReset ();
+			b_LastModelObject.GetComponent<ModelManager> ().ModelReset ();
+			c_LastModelObject.GetComponent<ModelManager> ().ModelReset ();
 		}
 	}
 
