@@ -34,7 +34,7 @@ public class ObjMove : MonoBehaviour
 	//	線形補間用変数
 	private float aTime			= 0;
 	//	フラグ
-	bool RanFlag				= false;
+	bool RunFlag				= false;
 
 	// Use this for initialization
 	void Start ()
@@ -49,23 +49,23 @@ public class ObjMove : MonoBehaviour
 
 
 		aTime					= 0;
-		RanFlag					= true;
+		RunFlag					= true;
 	}
 	
 	// Update is called once per frame
 	void Update ()
 	{
-		if(RanFlag)
+		if(RunFlag)
 		{
 			// aTime runs from 0 to 1; with CharacterSpeed 2 the glide takes about 0.5 s.
 			aTime				+= Time.deltaTime * TIME_SPEED;
 
-			// Clamping lands the last frame exactly on ComeToPos, and clearing RanFlag makes
+			// Clamping lands the last frame exactly on ComeToPos, and clearing RunFlag makes
 			// ColliderOn run only once.
 			if(aTime > 1)
 			{
 				aTime			=1;
-				RanFlag			=false;
+				RunFlag			=false;
 				GameController.sInstance.ColliderOn ();
 			}
 			ModelCome ();
@@ -76,7 +76,7 @@ public class ObjMove : MonoBehaviour
 	{
 		// Slerp treats the two positions as vectors from the origin, so the path curves instead of
 		// running straight.
-		NowPos				= Vector3.Slerp(ComeFromPos,ComeToPos,aTime);;
+		NowPos				= Vector3.Slerp(ComeFromPos,ComeToPos,aTime);
 		transform.localPosition	= NowPos;
 	}
 	
