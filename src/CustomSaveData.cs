@@ -5,7 +5,7 @@ public static class CustomSaveData {
 	/// <summary>
 	/// Length of the magazine unlock array; old saves are expected to hold this many entries.
 	/// </summary>
-	public const int MAGZINE_INVITE_MAX = 10;//雑誌巻数
+	public const int MAGAZINE_INVITE_MAX = 10;//雑誌巻数
 	public const int RESULT_COUNT_MAX = 2;
 	public const int DISTANCE_MAX = 9999999;
 	public const int COIN_MAX = 9999;/// 所持できるコインの上限
@@ -15,11 +15,11 @@ public static class CustomSaveData {
 		public int highScore = 0;	// ハイスコア
 		public int resultCount = 0;	// リザルト回数
 		public bool reviewFlag = false;	// レビューフラグ
-		public bool[] magazineInvite = new bool[MAGZINE_INVITE_MAX];
+		public bool[] magazineInvite = new bool[MAGAZINE_INVITE_MAX];
 		
 		public SaveField()
 		{
-			for(int i=0; i < MAGZINE_INVITE_MAX; ++i) {
+			for(int i=0; i < MAGAZINE_INVITE_MAX; ++i) {
 				magazineInvite[i] = false;
 			}
 		}
