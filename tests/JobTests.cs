@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// One test for each job in JOBS.md, through the scene and the commands of example/.
+// One test for each job the game offers, through the scene and the commands of example/.
 public class JobTests : Scene
 {
 	static ModelManager[] Models(Func<ModelManager, bool> which)
