@@ -104,7 +104,6 @@ public class GameControllerBase : MonoBehaviour {
 		CloseScreens();
 		OnCompleteTitleFadeOut();
 		App.UI.Title.SetActive( true );
-		yield return new WaitForSeconds( FADE_TIME );
 	}
 
 	private void CloseScreens() {
